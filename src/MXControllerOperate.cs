@@ -8,6 +8,7 @@ using System.Collections.Concurrent;
 using SI.ControllerNetworkLayer;
 using SI.ControllerMode.Equipment;
 using System.Configuration;
+using Singleton;
 
 namespace ControllerParamOperate
 {    public class MXControllerOperate : AbstractService<MXControllerOperate>, IControllerParamCommand
