@@ -106,13 +106,16 @@ namespace ControllerParamOperate
         }
 
         /// <summary>
-        /// Only one point is removed per call, whatever count is passed.
+        /// Non-positive counts remove nothing; otherwise one point is removed per count.
         /// </summary>
         public void RemoveLightPoint(int count = 1)
         {
             if (_hitScreenForm != null)
             {
-                _hitScreenForm.DeletePonit();
+                for (int i = 0; i < count; i++)
+                {
+                    _hitScreenForm.DeletePonit();
+                }
             }
         }
 

@@ -191,11 +191,11 @@ namespace ControllerParamOperate
         {
             if (_HwHitScreen)
             {
-                // The count is decremented even when it goes below zero; later additions start
-                // from that negative value.
+                // Taking back more points than are lit stops the count at zero.
                 _drawedTotalPoint -= count;
                 if (_drawedTotalPoint < 0)
                 {
+                    _drawedTotalPoint = 0;
                     return;
                 }
                 // Hardware points cannot be removed one by one, so the screen is cleared and the
@@ -256,8 +256,8 @@ namespace ControllerParamOperate
                 height = hitScreenParam.MidHeight
             };
             List<ControlBase.RegionRect> regionRectList = new List<ControlBase.RegionRect>();
-            // A full-rows block is added only when more than one row's worth of points exists.
-            if ((_drawedTotalPoint - 1) >= hitScreenParam.MidWidth)
+            // A full-rows block is added as soon as one row is full.
+            if (_drawedTotalPoint >= hitScreenParam.MidWidth)
             {
                 regionRectList.Add(new ControlBase.RegionRect()
                 {
