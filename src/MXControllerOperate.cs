@@ -52,7 +52,7 @@ namespace ControllerParamOperate
             {
                 // In hardware mode no local window is used, so any earlier one is dropped.
                 _hitScreenForm = null;
-                NormalSingleton<ControlBase>.Instance.SendURLData(NormalSingleton<ControlBase>.Instance.GetControlHitScreenEnJsonStr(true), "/api/v1/device/hwscreen/correction");
+                return NormalSingleton<ControlBase>.Instance.SendURLData(NormalSingleton<ControlBase>.Instance.GetControlHitScreenEnJsonStr(true), "/api/v1/device/hwscreen/correction");
             }
 
             return PackageResult.Success;

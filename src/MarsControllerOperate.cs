@@ -27,23 +27,28 @@ namespace ControllerParamOperate
         private IDataAccessor dataAccessor = SendScanBoardParameters.Instance.Accessor;
 
         /// <summary>
-        /// Every write waits up to 3000 ms; individual failures are not checked and success is
-        /// always returned.
+        /// Every write waits up to 3000 ms; the first write that fails stops the setup and its
+        /// result is returned.
         /// </summary>
         public PackageResult EnterSmartMode(List<AbstractEquipment> listEquip = null)
         {
-            SendPackage(GetPackage(new byte[1] { 1 }, 0x02000040, 0, 3000, 0, 0), null, false, 3000, 0);
-            SendPackage(GetPackage(new byte[4] { 0, 0, 0, 0 }, 0x02000028, 0, 3000, 0, 0), null, false, 3000);
-            SendPackage(GetPackage(new byte[4] { 0, 2, 0, 2 }, 0x02000024, 0, 3000, 0, 0), null, false, 3000);
+            PackageResult result = SendPackage(GetPackage(new byte[1] { 1 }, 0x02000040, 0, 3000, 0, 0), null, false, 3000, 0);
+            if (result != PackageResult.Success) return result;
+            result = SendPackage(GetPackage(new byte[4] { 0, 0, 0, 0 }, 0x02000028, 0, 3000, 0, 0), null, false, 3000);
+            if (result != PackageResult.Success) return result;
+            result = SendPackage(GetPackage(new byte[4] { 0, 2, 0, 2 }, 0x02000024, 0, 3000, 0, 0), null, false, 3000);
+            if (result != PackageResult.Success) return result;
 
             // Sixteen channels are set up; the register base jumps after the eighth, e.g. i = 9
             // writes 0x31000000 + 0x200 + 1 * 32 = 0x31000220.
             for (int i = 0; i < 16; i++)
             {
-                SendPackage(GetPackage(new byte[2] { 0xe8, 0x3 }, (uint)(i < 8 ? (0x31000000 + i * 32) : (0x31000200 + (i - 8) * 32)), 0, 3000, 0, 0), null, false, 3000);
+                result = SendPackage(GetPackage(new byte[2] { 0xe8, 0x3 }, (uint)(i < 8 ? (0x31000000 + i * 32) : (0x31000200 + (i - 8) * 32)), 0, 3000, 0, 0), null, false, 3000);
+                if (result != PackageResult.Success) return result;
                 // A zero-filled 2000-byte block is written per channel, each channel 0x1000 apart.
-                SendPackage(GetPackage(new byte[4000 / 2], (uint)
+                result = SendPackage(GetPackage(new byte[4000 / 2], (uint)
                     (0x04000000 + i * 0x1000), 0, 3000, 0, 0), null, false, 3000);
+                if (result != PackageResult.Success) return result;
                 // The i >= 16 branch never runs inside this loop; i = 5 gives 0x20000B1 + 1 * 9 =
                 // 0x20000BA.
                 uint modId = 0x2000051;
@@ -51,10 +56,12 @@ namespace ControllerParamOperate
                 else if (i >= 8) modId = 0x2000131 + (uint)(i - 8) * 0x9;
                 else if (i >= 4) modId = 0x20000B1 + (uint)(i - 4) * 0x9;
                 else modId = 0x2000051 + (uint)i * 0x9;
-                SendPackage(GetPackage(new byte[6] { 0, 2, 0, 2, 0, 0 }, modId, 0, 3000, 0, 0), null, false, 3000);
+                result = SendPackage(GetPackage(new byte[6] { 0, 2, 0, 2, 0, 0 }, modId, 0, 3000, 0, 0), null, false, 3000);
+                if (result != PackageResult.Success) return result;
 
             }
-            SendPackage(GetPackage(new byte[] { 0x00 }, 0x03100100, 0, 3000, 0, 0), null, false, 3000);
+            result = SendPackage(GetPackage(new byte[] { 0x00 }, 0x03100100, 0, 3000, 0, 0), null, false, 3000);
+            if (result != PackageResult.Success) return result;
 
             return PackageResult.Success;
         }

@@ -4,7 +4,8 @@ namespace ProtocalLibComomon
 {
     public enum PackageResult
     {
-        Success
+        Success,
+        Timeout
     }
 
     public interface IPackage

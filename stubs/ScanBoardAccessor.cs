@@ -28,9 +28,15 @@ namespace ScanBoardAccessor
 
         public uint LastAddress { get; private set; }
 
+        /// <summary>
+        /// Addresses whose scan board gives no reply: writes there time out and store nothing.
+        /// </summary>
+        public HashSet<uint> Unanswered { get; } = new HashSet<uint>();
+
         public PackageResult SendDataNew(IPackage package, bool waitReply, List<AbstractEquipment> listEquipment, bool isBroadcast, int clientTimeout, bool retry, byte deviceType)
         {
             PackageRequestV3 request = (PackageRequestV3)package;
+            if (Unanswered.Contains(request.ScanboardAddr)) return PackageResult.Timeout;
             Registers[request.ScanboardAddr] = request.DataThree;
             LastAddress = request.ScanboardAddr;
             return PackageResult.Success;

@@ -56,6 +56,23 @@ namespace ControllerParamOperate.Tests
         }
 
         [Fact]
+        public void MarsEnterSmartModeStopsAtTheFirstUnansweredWrite()
+        {
+            IControllerParamCommand command = Select(EquipmentConnectionMode.MarsNetworkCard);
+            ScanBoards.Registers.Clear();
+            ScanBoards.Unanswered.Add(0x02000024);
+            try
+            {
+                Assert.Equal(ProtocalLibComomon.PackageResult.Timeout, command.EnterSmartMode());
+                Assert.False(ScanBoards.Registers.ContainsKey(0x31000000));
+            }
+            finally
+            {
+                ScanBoards.Unanswered.Clear();
+            }
+        }
+
+        [Fact]
         public void MarsExitSmartModeClearsTheSmartRegister()
         {
             IControllerParamCommand command = Select(EquipmentConnectionMode.MarsNetworkCard);
