@@ -11,7 +11,8 @@ using System.Configuration;
 using Singleton;
 
 namespace ControllerParamOperate
-{    public class MXControllerOperate : AbstractService<MXControllerOperate>, IControllerParamCommand
+{
+    public class MXControllerOperate : AbstractService<MXControllerOperate>, IControllerParamCommand
     {
         private Common.Controls.BlankScreen _hitScreenForm;
 
@@ -28,24 +29,24 @@ namespace ControllerParamOperate
         private int _totalPointOnCut = 0;
         public PackageResult EnterSmartMode(List<AbstractEquipment> listEquip = null)
         {
-            // Throws if no equipment is selected, because firstEquiment is then null inside the
+            // Throws if no equipment is selected, because firstEquipment is then null inside the
             // lookup.
-            AbstractEquipment firstEquiment = Singleton.NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentList.ElementAtOrDefault(0);
-            SI.ControllerMode.XxController.XxDeviceInfo tXxPinfo = Singleton.NormalSingleton<XxDeviceInfoManagerService>.Instance.DeviceInfoList.FirstOrDefault(f => f.Ip == firstEquiment.IpAddress);
-            if (tXxPinfo != null)
+            AbstractEquipment firstEquipment = NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentList.ElementAtOrDefault(0);
+            SI.ControllerMode.XxController.XxDeviceInfo deviceInfo = NormalSingleton<XxDeviceInfoManagerService>.Instance.DeviceInfoList.FirstOrDefault(f => f.Ip == firstEquipment.IpAddress);
+            if (deviceInfo != null)
             {
-                var Ct = Singleton.NormalSingleton<XxControllerHwController>.Instance.GetHw(tXxPinfo);
+                var controllerHw = NormalSingleton<XxControllerHwController>.Instance.GetHw(deviceInfo);
                 // Hardware drawing needs the controller to report SmartHWScreen; a missing
                 // capability counts as false.
-                _HwHitScreen = Ct?.Capability?.SmartHWScreen == true;
+                _HwHitScreen = controllerHw?.Capability?.SmartHWScreen == true;
             }
             else
             {
                 _HwHitScreen = false;
             }
-            bool configSet = false; ;
-            // Throws if SmartHWScreen is absent from app settings; an unparsable value leaves
-            // configSet false.
+            bool configSet = false;
+            // Throws if SmartSettingHwHitScreen is absent from app settings; an unparsable value
+            // leaves configSet false.
             bool.TryParse(ConfigurationManager.AppSettings["SmartSettingHwHitScreen"].ToString(), out configSet);
             _HwHitScreen = _HwHitScreen && configSet;
             if (_HwHitScreen)
@@ -230,13 +231,13 @@ namespace ControllerParamOperate
         {
             NormalSingleton<ControlBase>.Instance.SendURLData(NormalSingleton<ControlBase>.Instance.GetControlHitScreenBackGroundJsonStr(System.Drawing.Color.FromArgb(0, 0, 0)), "/api/v1/device/hwscreen/backgroundchanged");
             System.Drawing.Color color = System.Drawing.Color.FromArgb(hitScreenParam.MidColor.R, hitScreenParam.MidColor.G, hitScreenParam.MidColor.B);
-            string data = NormalSingleton<ControlBase>.Instance.GetControlHitScreenDrawregionJsonStr(color, 0, 0, (int)hitScreenParam.MidWidth, (int)hitScreenParam.MidHeight);
+            string data = NormalSingleton<ControlBase>.Instance.GetControlHitScreenDrawregionJsonStr(color, 0, 0, hitScreenParam.MidWidth, hitScreenParam.MidHeight);
             return NormalSingleton<ControlBase>.Instance.SendURLData(data, "/api/v1/device/hwscreen/correction/drawregion");
         }
 
         private PackageResult SetControlHitScreenWithoutBackground(Common.SmartSetting.CommonData.HitScreenParam hitScreenParam, System.Drawing.Color color)
         {
-            string data = NormalSingleton<ControlBase>.Instance.GetControlHitScreenDrawregionJsonStr(color, 0, 0, (int)hitScreenParam.MidWidth, (int)hitScreenParam.MidHeight);
+            string data = NormalSingleton<ControlBase>.Instance.GetControlHitScreenDrawregionJsonStr(color, 0, 0, hitScreenParam.MidWidth, hitScreenParam.MidHeight);
             return NormalSingleton<ControlBase>.Instance.SendURLData(data, "/api/v1/device/hwscreen/correction/drawregion");
         }
 
