@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ProtocalLibComomon;
 using Nova.SampleFrameWork.Common;
 using ScanBoardAccessor;
-using System.Windows.Interop;
 using ThirdGenProtocolLib;
 using SI.ControllerMode.Equipment;
 
